@@ -338,8 +338,8 @@ namespace Dal
                         new BilibiliPInfo()
                         {
                             Av = VideoInfo.Av,
-                            Cid = Convert.ToInt32(item.Groups[3].Value),
-                            PName = HttpUtility.HtmlDecode(string.Format("P{0}：{1}", index, NewC.ToGB2312(item.Groups[2].Value))),
+                            Cid = Convert.ToInt32(item.Groups[1].Value),
+                            PName = HttpUtility.HtmlDecode(string.Format("P{0}：{1}", index, NewC.ToGB2312(item.Groups[4].Value))),
                             Name = VideoInfo.Title,
                             Provinces = NewC.GetProvinces(VideoInfo.Title),
                             P = index++
