@@ -53,6 +53,10 @@ namespace Tests
                 p => Assert.Equal((1.0, 11, "P1：one"), (p.P, p.Cid, p.PName)),
                 p => Assert.Equal((2.0, 12, "P2：二"), (p.P, p.Cid, p.PName)));
 
+            video = Data.ParseData("""<script>var v={list:[{page:1,part:"One"},{x:"y",cid:61,"z":1}]};</script>""", 9);
+            part = Assert.Single(video.DownLoadData);
+            Assert.Equal((1.0, "One"), (part.P, part.PName));
+
             video = Data.ParseData("<embed flashvars=\"aid=3&s_cid=41", 3);
             part = Assert.Single(video.DownLoadData);
             Assert.Equal((1.0, 41, ""), (part.P, part.Cid, part.PName));

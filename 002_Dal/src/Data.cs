@@ -373,13 +373,13 @@ namespace Dal
                 foreach (Match m in mcs)
                 {
                     string PName = "";
-                    int Cid = GetCidForHtmlCodeOrUrl(string.Format("https://www.bilibili.com/video/av{0}", m.Groups[1].Value.ToString()), VideoInfo.Av, out PName);
+                    int Cid = GetCidForHtmlCodeOrUrl(string.Format("https://www.bilibili.com/video/av{0}", m.Groups["cid"].Value.ToString()), VideoInfo.Av, out PName);
                     BilibiliPInfos.Add(
                         new BilibiliPInfo()
                         {
                             Av = VideoInfo.Av,
                             Cid = Cid,
-                            PName = PName == "" ? NewC.ToGB2312(m.Groups[2].Value.ToString()) : PName,
+                            PName = PName == "" ? NewC.ToGB2312(m.Groups["part"].Value.ToString()) : PName,
                             Name = VideoInfo.Title,
                             Provinces = NewC.GetProvinces(VideoInfo.Title),
                             P = index++
