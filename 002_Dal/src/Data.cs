@@ -430,7 +430,7 @@ namespace Dal
                         string bvid = NewC.GetString(rr, "bvid=", "");
                         string json = NewC.GET_HTTP(string.Format("{0}://api.bilibili.com/x/player/pagelist?bvid={1}&jsonp=json", PubliConfig.HttpProt, bvid), "");
                         Dictionary<string, object> dic = Common.JsonToDictionary.JSONToObject<Dictionary<string, object>>(json);
-                        Title = ((dic["data"] as Dictionary<string, object>)["pages"] as Dictionary<string, object>)["part"].ToString();
+                        Title = (((dic["data"] as Dictionary<string, object>)["pages"] as ArrayList)[0] as Dictionary<string, object>)["part"].ToString();
                         Title = HttpUtility.HtmlDecode(Title);
                         json = NewC.POST_HTTP(string.Format("{0}://interface.bilibili.com/v2/playurl", PubliConfig.HttpProt), string.Format("bvid={0}&ep_id=0&quality=16&userid=0&cid=0", bvid), "");
                         dic = Common.JsonToDictionary.JSONToObject<Dictionary<string, object>>(json);

@@ -47,7 +47,7 @@ namespace Site
             app.MapGet("/x/player/pagelist", (string bvid) =>
             {
                 JsonNode video = Find("videos", "bvid", bvid);
-                return video == null ? Results.NotFound() : Results.Json(new { data = new { pages = new { part = video["pages"][0]["part"] } } });
+                return video == null ? Results.NotFound() : Results.Json(new { data = new { pages = video["pages"] } });
             });
             app.MapPost("/v2/playurl", async (HttpRequest Request) =>
             {
