@@ -78,7 +78,8 @@ namespace Common
         {
             try
             {
-                return NewWebClient(Cookie).DownloadString(Url);
+                using WebClient wc = NewWebClient(Cookie);
+                return wc.DownloadString(Url);
             }
             catch
             {
@@ -94,7 +95,7 @@ namespace Common
         {
             try
             {
-                WebClient wc = NewWebClient(Cookie);
+                using WebClient wc = NewWebClient(Cookie);
                 wc.Headers.Set("Content-Type", "application/x-www-form-urlencoded");
                 return wc.UploadString(Url, "POST", Data);
             }

@@ -207,7 +207,7 @@ namespace Dal
                 {
                     // The avatar lookup runs only when Mid parses as a positive integer. A
                     // non-numeric Mid throws, which clears both UpSign and UpImage.
-                    if (Convert.ToInt32(VideoInfo.Mid) > 0)
+                    if (Convert.ToInt64(VideoInfo.Mid) > 0)
                     {
                         GetUpImage(ref VideoInfo);
                     }
@@ -449,7 +449,7 @@ namespace Dal
         {
             try
             {
-                WebClient wc = new WebClient();
+                using WebClient wc = new WebClient();
                 wc.Encoding = Encoding.UTF8;
                 wc.Headers.Set("Accept-Language", PubliConfig.Accept_Language);
                 wc.Headers.Set("Accept", "application/x-www-form-urlencoded");
