@@ -281,14 +281,14 @@ namespace Dal
             // brace, which the check below uses to skip JSON parsing and fall through to the regex
             // patterns.
             string js = NewC.GetString(HtmlCode, "__INITIAL_STATE__=", ";(function", false, 0) + "}";
-            Dictionary<string, object> cids = null;
+            Dictionary<string, object> state = null;
             if (js != "}")
             {
-                cids = Common.JsonToDictionary.JSONToObject<Dictionary<string, object>>(js);
+                state = Common.JsonToDictionary.JSONToObject<Dictionary<string, object>>(js);
             }
-            if (cids != null)
+            if (state != null)
             {
-                foreach (Dictionary<string, object> p in (cids["videoData"] as Dictionary<string, object>)["pages"] as System.Collections.ArrayList)
+                foreach (Dictionary<string, object> p in (state["videoData"] as Dictionary<string, object>)["pages"] as System.Collections.ArrayList)
                 {
                     BilibiliPInfos.Add
                     (
@@ -360,7 +360,7 @@ namespace Dal
                     {
                         Av = VideoInfo.Av,
                         Cid = Cid,
-                        PName = PName == "" ? "" : PName,
+                        PName = PName,
                         Name = VideoInfo.Title,
                         Provinces = NewC.GetProvinces(VideoInfo.Title),
                         P = 1
@@ -373,13 +373,13 @@ namespace Dal
                 foreach (Match m in mcs)
                 {
                     string PName = "";
-                    int Cid = GetCidForHtmlCodeOrUrl(string.Format("https://www.bilibili.com/video/av{0}", m.Groups["cid"].Value.ToString()), VideoInfo.Av, out PName);
+                    int Cid = GetCidForHtmlCodeOrUrl(string.Format("https://www.bilibili.com/video/av{0}", m.Groups["cid"].Value), VideoInfo.Av, out PName);
                     BilibiliPInfos.Add(
                         new BilibiliPInfo()
                         {
                             Av = VideoInfo.Av,
                             Cid = Cid,
-                            PName = PName == "" ? NewC.ToGB2312(m.Groups["part"].Value.ToString()) : PName,
+                            PName = PName == "" ? NewC.ToGB2312(m.Groups["part"].Value) : PName,
                             Name = VideoInfo.Title,
                             Provinces = NewC.GetProvinces(VideoInfo.Title),
                             P = index++
@@ -393,9 +393,9 @@ namespace Dal
 
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        private static int GetCidForHtmlCodeOrUrl(string HtmlCodeOrUrl, int Av, out string Title)
+        private static int GetCidForHtmlCodeOrUrl(string HtmlCodeOrUrl, int Av, out string PName)
         {
-            Title = "";
+            PName = "";
             int Id = 0;
             try
             {
@@ -424,14 +424,14 @@ namespace Dal
                 {
                     // An empty redirect target ends the search with Id 0. Otherwise the bvid is
                     // taken from the redirect's query.
-                    string rr = NewC.Get302Url(string.Format("{0}://api.bilibili.com/x/web-interface/view?aid={1}", PubliConfig.HttpProt, Av));
-                    if (rr != "")
+                    string redirectUrl = NewC.Get302Url(string.Format("{0}://api.bilibili.com/x/web-interface/view?aid={1}", PubliConfig.HttpProt, Av));
+                    if (redirectUrl != "")
                     {
-                        string bvid = NewC.GetString(rr, "bvid=", "");
+                        string bvid = NewC.GetString(redirectUrl, "bvid=", "");
                         string json = NewC.GET_HTTP(string.Format("{0}://api.bilibili.com/x/player/pagelist?bvid={1}&jsonp=json", PubliConfig.HttpProt, bvid), "");
                         Dictionary<string, object> dic = Common.JsonToDictionary.JSONToObject<Dictionary<string, object>>(json);
-                        Title = (((dic["data"] as Dictionary<string, object>)["pages"] as ArrayList)[0] as Dictionary<string, object>)["part"].ToString();
-                        Title = HttpUtility.HtmlDecode(Title);
+                        PName = (((dic["data"] as Dictionary<string, object>)["pages"] as ArrayList)[0] as Dictionary<string, object>)["part"].ToString();
+                        PName = HttpUtility.HtmlDecode(PName);
                         json = NewC.POST_HTTP(string.Format("{0}://interface.bilibili.com/v2/playurl", PubliConfig.HttpProt), string.Format("bvid={0}&ep_id=0&quality=16&userid=0&cid=0", bvid), "");
                         dic = Common.JsonToDictionary.JSONToObject<Dictionary<string, object>>(json);
                         Id = Convert.ToInt32((dic["data"] as Dictionary<string, object>)["cid"]);
@@ -454,9 +454,9 @@ namespace Dal
                 wc.Headers.Set("Accept-Language", PubliConfig.Accept_Language);
                 wc.Headers.Set("Accept", "application/x-www-form-urlencoded");
                 wc.Headers.Set("Cookie", PubliConfig.BilibiliCookie);
-                string DATA = wc.UploadString(string.Format("{0}://api.bilibili.com/x/web-interface/card", PubliConfig.HttpProt), "POST", string.Format("mid={0}&jsonp=jsonp", VideoInfo.Mid));
-                Dictionary<string, object> json = Common.JsonToDictionary.JSONToObject<Dictionary<string, object>>(DATA);
-                VideoInfo.UpImage = (json["card"] as Dictionary<string, object>)["face"].ToString();
+                string json = wc.UploadString(string.Format("{0}://api.bilibili.com/x/web-interface/card", PubliConfig.HttpProt), "POST", string.Format("mid={0}&jsonp=jsonp", VideoInfo.Mid));
+                Dictionary<string, object> dic = Common.JsonToDictionary.JSONToObject<Dictionary<string, object>>(json);
+                VideoInfo.UpImage = (dic["card"] as Dictionary<string, object>)["face"].ToString();
             }
             catch { }
         }
@@ -466,7 +466,7 @@ namespace Dal
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static int formatCID(int Cid, BilibiliVideo VideoInfo, Dictionary<string, object> Temp)
         {
-            int cid = Cid;
+            int givenCid = Cid;
             if (Temp.ContainsKey("ep_id") && Temp.ContainsKey("season_id"))
             {
                 Cid = Bilibili.getAnimeCIDForAnimeIDAndEpisodeID(Convert.ToInt32(Temp["ep_id"]), Convert.ToInt32(Temp["season_id"]));
@@ -475,7 +475,7 @@ namespace Dal
                 {
                     Cid = VideoInfo.DownLoadData[0].Cid;
                 }
-                if (Cid == 0) Cid = cid;
+                if (Cid == 0) Cid = givenCid;
             }
             return Cid;
         }
