@@ -1,5 +1,3 @@
-using Mode;
-
 namespace Mode
 {
     /// <summary>
